@@ -1,0 +1,6 @@
+using UnityEngine;
+
+///メイン画面のヘルプ
+public class GameHelp : MonoBehaviour
+{
+}
