@@ -283,8 +283,7 @@ public class GameMain : GameAbstruct
 							PlayClick();
 						
 							//ツイートする
-							string str = Data.GetTweetStr();
-							WebMediator.DoTweet(str);
+							WebMediator.DoTweet(Data.GetTweetStr());
 						}
 						yield break;
 					}else if(GuiResources.icon_volume.rect.Contains(pos)){
@@ -321,10 +320,9 @@ public class GameMain : GameAbstruct
 				}
 			
 				//アルパカを操作する
-				Vector3 mousePos2d = new Vector2(Input.mousePosition.x , Input.mousePosition.y);
 				// The raycast uses the raw mousePosition, not the flipped one, because
 				// screen-space rays count y from the bottom.
-				GameObject obj = GetRaycastObj(Camera.main , mousePos2d);
+				GameObject obj = GetRaycastObj(Camera.main , Input.mousePosition);
 				// While either confirm prompt is open, or once the level reaches LEVEL_MAX, taps
 				// on creatures do nothing.
 				if(obj != null && Data.level < Data.LEVEL_MAX && alpaka_manager.alpaka.last_query == 0 && !retry_query)//終了確認中は無効
