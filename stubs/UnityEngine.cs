@@ -169,13 +169,6 @@ namespace UnityEngine
 		public override string ToString() { return $"{r} {g} {b}"; }
 	}
 
-	public struct Vector2
-	{
-		public float x, y;
-		public Vector2(float _x, float _y) { x = _x; y = _y; }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y); }
-	}
-
 	public struct Vector3
 	{
 		public float x, y, z;
